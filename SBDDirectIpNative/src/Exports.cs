@@ -31,7 +31,7 @@ public static class Exports
             string hostStr = Marshal.PtrToStringUTF8((IntPtr)host)!;
             string imeiStr = Marshal.PtrToStringUTF8((IntPtr)imei)!;
 
-            var session = new DirectIpSession();
+            using var session = new DirectIpSession();
             session.ConnectAsync(hostStr, port).Wait();
 
             MessagingResult result = session.SendMtMessageAsync(
@@ -47,7 +47,6 @@ public static class Exports
                 Status = result.Status
             };
 
-            session.Dispose();
             return 0;
         }
         catch
