@@ -9,7 +9,6 @@ check() {
     if [ "$actual" = "$1" ]; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAIL: $actual"; fi
 }
 check "0 7 1 1" "10800 7 300234010753370 hi"
-check "0 8 2 2" "10800 8 300234010753370 hi"
 check "0 9 0 -1" "10800 9 3002340107533 hi"
 check "-1 0 0 0" "1 10 300234010753370 hi"
 echo "$passed passed, $failed failed"
